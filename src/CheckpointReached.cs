@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CheckpointReached : Event
+{
+    public override string ToString()
+    {
+        return $"CheckpointReached()";
+    }
+}

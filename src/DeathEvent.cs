@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DeathEvent : Event
+{
+    public override string ToString()
+    {
+        return $"DeathEvent()";
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DecisionRequestEvent : Event
+{
+    public override string ToString()
+    {
+        return $"DecisionRequestEvent()";
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class EnteredLightEvent : Event
+{
+    public override string ToString()
+    {
+        return $"EnteredLightEvent()";
+    }
+}

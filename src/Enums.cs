@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public enum InputMode
+{
+    Normal,
+    OnlyAction,
+    UI,
+    None
+}
+
+public enum Itemtype {
+    Key,
+    None
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ExitedLightEvent : Event
+{
+    public override string ToString()
+    {
+        return $"ExitedLightEvent()";
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ForceInputMoveEvent : Event
+{
+    public override string ToString()
+    {
+        return $"ForceInputMoveEvent()";
+    }
+}

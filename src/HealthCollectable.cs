@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class HealthCollectable : Collectable
+{
+    public int healAmount;
+
+    protected override bool CollectAction()
+    {
+        return PlayerHealthManager.AddHealth(healAmount);
+    }
+}

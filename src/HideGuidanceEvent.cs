@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HideGuidanceEvent : Event
+{
+    public override string ToString()
+    {
+        return $"HideGuidanceEvent()";
+    }
+}

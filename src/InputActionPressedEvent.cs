@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InputActionPressedEvent : Event
+{
+    public override string ToString()
+    {
+        return $"InputActionPressedEvent()";
+    }
+}

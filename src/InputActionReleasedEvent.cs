@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InputActionReleasedEvent : Event
+{
+    public override string ToString()
+    {
+        return $"InputActionReleasedEvent()";
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InputUIProceedEvent : Event
+{
+    public override string ToString()
+    {
+        return $"InputUIProceedEvent()";
+    }
+}

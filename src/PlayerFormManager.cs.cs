@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum PlayerForm
+{
+    Disabled,
+    Human,
+    EyeMonster,
+    RadioDemon,
+    Ghost
+}

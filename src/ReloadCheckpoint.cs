@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ReloadCheckpoint : Event
+{
+    public override string ToString()
+    {
+        return $"ReloadCheckpoint()";
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ScreenShakeEvent : Event
+{
+    public override string ToString()
+    {
+        return "ScreenShakeEvent()";
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SkipCutsceneEvent : Event
+{
+    public override string ToString()
+    {
+        return $"SkipCutsceneEvent()";
+    }
+}

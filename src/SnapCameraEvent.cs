@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SnapCameraEvent : Event
+{
+    public override string ToString()
+    {
+        return $"SnapCameraEvent()";
+    }
+}
