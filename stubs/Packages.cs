@@ -1,0 +1,104 @@
+// Stand-in for Unity's packages that this project calls: Timeline's PlayableDirector, SceneManager, the
+// post-processing volume with its Grain and Bloom, and the Input System's PlayerInput with Send Messages.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Playables
+{
+    public class PlayableDirector : Behaviour
+    {
+        public double time;
+        public int playCount;
+
+        public void Play() => playCount++;
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        public static void LoadScene(string sceneName) => Engine.RequestScene(sceneName);
+    }
+}
+
+namespace UnityEngine.Rendering.PostProcessing
+{
+    public class FloatParameter
+    {
+        public float value;
+    }
+
+    public abstract class PostProcessEffectSettings
+    {
+    }
+
+    public class Grain : PostProcessEffectSettings
+    {
+        public FloatParameter intensity = new FloatParameter();
+    }
+
+    public class Bloom : PostProcessEffectSettings
+    {
+        public FloatParameter intensity = new FloatParameter();
+        public FloatParameter threshold = new FloatParameter();
+    }
+
+    public class PostProcessProfile
+    {
+        readonly List<PostProcessEffectSettings> settings = new List<PostProcessEffectSettings>();
+
+        public T AddSettings<T>() where T : PostProcessEffectSettings, new()
+        {
+            T added = new T();
+            settings.Add(added);
+            return added;
+        }
+
+        public bool TryGetSettings<T>(out T found) where T : PostProcessEffectSettings
+        {
+            found = settings.OfType<T>().FirstOrDefault();
+            return found != null;
+        }
+    }
+
+    public class PostProcessVolume : Behaviour
+    {
+        public PostProcessProfile profile = new PostProcessProfile();
+    }
+}
+
+namespace UnityEngine.InputSystem
+{
+    public class InputActionMap
+    {
+        public string name;
+    }
+
+    public class InputValue
+    {
+        readonly object value;
+
+        public InputValue(object value)
+        {
+            this.value = value;
+        }
+
+        public T Get<T>() => (T)value;
+    }
+
+    public class PlayerInput : Behaviour
+    {
+        public InputActionMap currentActionMap = new InputActionMap { name = "Normal" };
+
+        public void SwitchCurrentActionMap(string mapName) => currentActionMap = new InputActionMap { name = mapName };
+
+        public void Send(string action, object value)
+        {
+            if (currentActionMap.name != "RESET")
+            {
+                gameObject.SendMessage("On" + action, new InputValue(value));
+            }
+        }
+    }
+}
