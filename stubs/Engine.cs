@@ -1,5 +1,5 @@
-// Stand-in for Unity's player loop and coroutines, and the host's calls that Unity makes for a player: Build runs a
-// scene's building code and wakes its objects after it, Step runs one frame of 0.02 s in Unity's order of messages.
+// Stand-in for Unity's player loop and coroutines, and the host's calls that Unity makes for a player: LoadScene runs
+// a scene's building code and wakes its objects after it, Step runs one frame of 0.02 s in Unity's order of messages.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,7 +64,7 @@ namespace UnityEngine
             sceneToLoad = name;
         }
 
-        public static void Build(System.Action build)
+        static void Build(System.Action build)
         {
             building = true;
             try
