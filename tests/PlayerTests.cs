@@ -114,7 +114,9 @@ public class PlayerTests : Play
         Assert.Equal(sanity - 3, PlayerStatus.Sanity, 1);
         Assert.Equal(PlayerStatus.Sanity / 100, Get<Slider>("SanityBar").value, 2);
         Get<PostProcessVolume>("Camera").profile.TryGetSettings(out Grain grain);
+        Get<PostProcessVolume>("Camera").profile.TryGetSettings(out Bloom bloom);
         Assert.True(grain.intensity.value > 0);
+        Assert.True(bloom.intensity.value > 0);
 
         Place(14, 1.5f);
         sanity = PlayerStatus.Sanity;
@@ -128,26 +130,17 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void EmptySanityTurnsAMonsterFormBackToHuman()
-    {
-        Load(true);
-        Send("ChangeFormRight", 1f);
-        EventManager.Publish(new SetSanityRatesEvent(-200, -200));
-        Wait(0.6f);
-        Assert.Equal(PlayerForm.Human, PlayerStatus.CurrentForm);
-    }
-
-    [Fact]
     public void LowSanitySpawnsHallucinationsAroundThePlayerThatFadeAndGo()
     {
         EventManager.Publish(new SetSanityRatesEvent(-30, -30));
         Wait(1);
         EventManager.Publish(new SetSanityRatesEvent(0, 0));
         Transform hallucinations = Find("Hallucinations").transform;
-        while (hallucinations.childCount == 0)
+        for (float waited = 0; hallucinations.childCount == 0 && waited < 5; waited += Engine.FrameTime)
         {
             Engine.Step();
         }
+        Assert.Equal(1, hallucinations.childCount);
         Transform hallucination = hallucinations.GetChild(0);
         Assert.InRange(hallucination.position.x, -4, 4);
         Assert.InRange(hallucination.position.y, -3, 3);

@@ -46,14 +46,17 @@ public class SystemTests : Play
     {
         List<InputActionPressedEvent> actions = Record<InputActionPressedEvent>();
         List<InputUIProceedEvent> proceeds = Record<InputUIProceedEvent>();
+        List<InputUINavigateEvent> navigates = Record<InputUINavigateEvent>();
         EventManager.Publish(new SetInputModeEvent(InputMode.OnlyAction));
         Engine.Step();
         List<InputMoveEvent> moves = Record<InputMoveEvent>();
         Send("Move", new Vector2(1, 0));
         Send("Proceed");
+        Send("Navigate", new Vector2(0, 1));
         Send("Action", 1f);
         Assert.Empty(moves);
         Assert.Empty(proceeds);
+        Assert.Empty(navigates);
         Assert.Single(actions);
 
         EventManager.Publish(new UIActiveEvent(true));

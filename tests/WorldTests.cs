@@ -54,7 +54,9 @@ public class WorldTests : Play
     {
         List<DialogueFinishedEvent> finished = Record<DialogueFinishedEvent>();
         Place(0, 1.5f);
-        Wait(0.6f);
+        Wait(0.3f);
+        Assert.Equal("", Text("DialogueName"));
+        Wait(0.3f);
         Assert.Equal("You", Text("DialogueName"));
         Assert.Equal("Where am I?", Text("DialogueText"));
         Assert.Equal(InputMode.UI, Mode);
@@ -65,7 +67,9 @@ public class WorldTests : Play
         Assert.Equal(4, Assert.Single(finished).id);
         Assert.Equal(InputMode.Normal, Mode);
 
-        Wait(0.6f);
+        Wait(0.3f);
+        Assert.Null(GuidanceShown);
+        Wait(0.3f);
         Assert.Equal("MoveGuidance", GuidanceShown);
         Place(3, 6);
         Wait(0.3f);
@@ -101,7 +105,16 @@ public class WorldTests : Play
     {
         Transform demon = Find("RadioDemonEnemy").transform;
         CryingController crying = demon.GetComponent<CryingController>();
+        demon.position = new Vector2(11, 14);
         Place(11, 3.8f);
+        Send("Action", 1f);
+        Wait(1.1f);
+        Assert.False(crying.intrigue.isPlaying);
+        demon.position = new Vector2(11, 9);
+        Send("Action", 0f);
+        Send("Action", 1f);
+        Wait(1.1f);
+        Send("Action", 0f);
         Send("Action", 1f);
         Place(15, 1.5f);
         Wait(2.5f);
