@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public enum RigidbodyConstraints2D
     {
-        None = 0,
         FreezeAll = 7
     }
 
