@@ -14,7 +14,16 @@ public static class Level
         events.AddComponent<EventManager>().DEBUG_EVENTS = true;
         GameObject input = Make("InputManager", 0, 0);
         input.AddComponent<InputManager>().DEBUG_LOG = true;
-        input.AddComponent<PlayerInput>();
+        PlayerInput playerInput = input.AddComponent<PlayerInput>();
+        playerInput.actions = new InputActionAsset
+        {
+            actionMaps = new[]
+            {
+                new InputActionMap { name = "Normal", actions = new[] { "Move", "ChangeFormLeft", "ChangeFormRight", "Action", "Navigate", "Proceed", "SkipCutscene" } },
+                new InputActionMap { name = "RESET", actions = new string[0] }
+            }
+        };
+        playerInput.defaultActionMap = "Normal";
         GameObject status = Make("PlayerStatus", 0, 0);
         status.AddComponent<PlayerStatus>();
         PlayerHealthManager health = status.AddComponent<PlayerHealthManager>();

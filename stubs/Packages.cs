@@ -1,5 +1,6 @@
 // Stand-in for Unity's packages that this project calls: Timeline's PlayableDirector, SceneManager, the
-// post-processing volume with its Grain and Bloom, and the Input System's PlayerInput with Send Messages.
+// post-processing volume with its Grain and Bloom, and the Input System's PlayerInput with Send Messages, which
+// starts in its default map and sends an action only when the current map holds it.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -73,6 +74,12 @@ namespace UnityEngine.InputSystem
     public class InputActionMap
     {
         public string name;
+        public string[] actions;
+    }
+
+    public class InputActionAsset
+    {
+        public InputActionMap[] actionMaps;
     }
 
     public class InputValue
@@ -89,13 +96,17 @@ namespace UnityEngine.InputSystem
 
     public class PlayerInput : Behaviour
     {
-        public InputActionMap currentActionMap = new InputActionMap { name = "Normal" };
+        public InputActionAsset actions;
+        public string defaultActionMap;
+        InputActionMap current;
 
-        public void SwitchCurrentActionMap(string mapName) => currentActionMap = new InputActionMap { name = mapName };
+        public InputActionMap currentActionMap => current ?? (current = actions.actionMaps.First(map => map.name == defaultActionMap));
+
+        public void SwitchCurrentActionMap(string mapName) => current = actions.actionMaps.First(map => map.name == mapName);
 
         public void Send(string action, object value)
         {
-            if (currentActionMap.name != "RESET")
+            if (currentActionMap.actions.Contains(action))
             {
                 gameObject.SendMessage("On" + action, new InputValue(value));
             }
