@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.InputSystem;
+using UnityEngine.Rendering.PostProcessing;
 using UnityEngine.UI;
 
 public static class Program
@@ -70,11 +71,23 @@ public static class Program
         GameObject demon = GameObject.Find("RadioDemonEnemy");
         Console.WriteLine("demon at " + ((Vector2)demon.transform.position).ToString("F2") + ", " + demon.GetComponentInChildren<Animator>().state
             + ", radio " + GameObject.Find("Radio").GetComponent<SpriteRenderer>().sprite.name);
+        PostProcessProfile profile = GameObject.Find("Camera").GetComponent<PostProcessVolume>().profile;
+        profile.TryGetSettings(out Grain grain);
+        profile.TryGetSettings(out Bloom bloom);
+        Transform hallucinations = GameObject.Find("Hallucinations").transform;
+        Console.WriteLine("light " + Number(GameObject.Find("Player").GetComponent<Light>().intensity) + ", grain " + Number(grain.intensity.value)
+            + ", bloom " + Number(bloom.intensity.value) + ", hallucinations: " + (hallucinations.childCount == 0 ? "none" : string.Join(", ", Enumerable.Range(0, hallucinations.childCount)
+            .Select(i => ((Vector2)hallucinations.GetChild(i).position).ToString("F2") + " alpha " + Number(hallucinations.GetChild(i).GetComponentInChildren<SpriteRenderer>().color.a)))));
         Console.WriteLine("active: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<GameObject>().Where(o => o.transform.parent == null).Select(o => o.name)));
     }
 
     static string Bar(string slider)
     {
-        return GameObject.Find(slider).GetComponent<Slider>().value.ToString("F2", CultureInfo.InvariantCulture);
+        return Number(GameObject.Find(slider).GetComponent<Slider>().value);
+    }
+
+    static string Number(float value)
+    {
+        return value.ToString("F2", CultureInfo.InvariantCulture);
     }
 }
