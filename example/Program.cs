@@ -75,9 +75,10 @@ public static class Program
         profile.TryGetSettings(out Grain grain);
         profile.TryGetSettings(out Bloom bloom);
         Transform hallucinations = GameObject.Find("Hallucinations").transform;
+        string seen = string.Join(", ", Enumerable.Range(0, hallucinations.childCount).Select(hallucinations.GetChild)
+            .Select(h => ((Vector2)h.position).ToString("F2") + " alpha " + Number(h.GetComponentInChildren<SpriteRenderer>().color.a)));
         Console.WriteLine("light " + Number(GameObject.Find("Player").GetComponent<Light>().intensity) + ", grain " + Number(grain.intensity.value)
-            + ", bloom " + Number(bloom.intensity.value) + ", hallucinations: " + (hallucinations.childCount == 0 ? "none" : string.Join(", ", Enumerable.Range(0, hallucinations.childCount)
-            .Select(i => ((Vector2)hallucinations.GetChild(i).position).ToString("F2") + " alpha " + Number(hallucinations.GetChild(i).GetComponentInChildren<SpriteRenderer>().color.a)))));
+            + ", bloom " + Number(bloom.intensity.value) + ", hallucinations: " + (seen == "" ? "none" : seen));
         Console.WriteLine("active: " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<GameObject>().Where(o => o.transform.parent == null).Select(o => o.name)));
     }
 
