@@ -32,7 +32,7 @@ public class RadioDemonAI : AICore
 	void RadioEventHandler(RadioEvent e)
 	{
 		DebugLog("Radio event");
-		if (e.pos.x < nearestRadio.x && e.pos.y < nearestRadio.y && e.on)
+		if ((((Vector2)transform.position) - e.pos).sqrMagnitude < (((Vector2)transform.position) - nearestRadio).sqrMagnitude && e.on)
 		{
 			if ((((Vector2)transform.position) - e.pos).sqrMagnitude < radioListeningRange)
 			{

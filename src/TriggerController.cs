@@ -37,7 +37,7 @@ public abstract class TriggerController : MonoBehaviour
 
     void OnTriggerExit2D(Collider2D collider)
     {
-        if (triggeringPlayer != null)
+        if (triggeringPlayer != null && collider.gameObject == triggeringPlayer)
         {
             ExitedTrigger(triggeringPlayer);
             triggeringPlayer = null;

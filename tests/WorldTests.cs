@@ -126,6 +126,12 @@ public class WorldTests : Play
         Wait(9);
         Assert.True(Vector2.Distance(demon.position, new Vector2(11, 9)) < 2);
         Assert.True(crying.crying.isPlaying && !crying.intrigue.isPlaying);
+
+        demon.position = new Vector2(11, 9);
+        EventManager.Publish(new RadioEvent(new Vector2(11, 5.5f), true));
+        EventManager.Publish(new RadioEvent(new Vector2(13.5f, 9), true));
+        Wait(4.5f);
+        Assert.True(demon.position.x > 11.4f);
     }
 
     [Fact]
@@ -186,6 +192,13 @@ public class WorldTests : Play
         Place(-5, 0);
         Assert.Equal("Guidance", GuidanceShown);
         Assert.True(Get<AudioSource>("Guidance").isPlaying);
+        GameObject box = new GameObject("Box");
+        box.AddComponent<Rigidbody2D>();
+        box.AddComponent<BoxCollider2D>().transform.position = new Vector2(-5, 0);
+        Engine.Step();
+        box.transform.position = new Vector2(-5, 20);
+        Engine.Step();
+        Assert.Equal("Guidance", GuidanceShown);
         Place(-7, 0);
         Assert.Null(GuidanceShown);
         Assert.Null(Find("GuidanceTrigger"));
