@@ -193,8 +193,9 @@ public class WorldTests : Play
         Assert.Equal("Guidance", GuidanceShown);
         Assert.True(Get<AudioSource>("Guidance").isPlaying);
         GameObject box = new GameObject("Box");
+        box.transform.position = new Vector2(-5, 0);
         box.AddComponent<Rigidbody2D>();
-        box.AddComponent<BoxCollider2D>().transform.position = new Vector2(-5, 0);
+        box.AddComponent<BoxCollider2D>();
         Engine.Step();
         box.transform.position = new Vector2(-5, 20);
         Engine.Step();
