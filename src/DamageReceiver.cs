@@ -81,7 +81,7 @@ public class DamageReceiver : MonoBehaviour
 		movement.enabled = true;
 		if (dead)
 		{
-			((Rigidbody2D)GetComponent(typeof(Rigidbody2D))).constraints = RigidbodyConstraints2D.FreezeAll;
+			body.constraints = RigidbodyConstraints2D.FreezeAll;
 		}
 		else
 		{
