@@ -181,7 +181,7 @@ public class PlayerFormManager : SceneSave
         {
             if (form != PlayerForm.Human && form != PlayerForm.Disabled)
             {
-                PlayerPrefs.SetInt(playerPrefsKey + "." + form + "", 1);
+                PlayerPrefs.SetInt(playerPrefsKey + "." + form, 1);
             }
         }
     }
@@ -190,7 +190,7 @@ public class PlayerFormManager : SceneSave
     {
         foreach (PlayerForm form in System.Enum.GetValues(typeof(PlayerForm)))
         {
-            if (form != PlayerForm.Human && form != PlayerForm.Disabled && PlayerPrefs.GetInt(playerPrefsKey + "." + form + "", 0) == 1
+            if (form != PlayerForm.Human && form != PlayerForm.Disabled && PlayerPrefs.GetInt(playerPrefsKey + "." + form, 0) == 1
                 && !unlockedForms.Contains(form))
             {
                 unlockedForms.Add(form);

@@ -32,8 +32,7 @@ public class PlayerInventoryManager : SceneSave
     }
     protected override void OnCheckpointRestore(ReloadCheckpoint rc)
     {
-        int keys = PlayerPrefs.GetInt(playerPrefsKey + ".keys", 0);
-        instance.keys = keys;
+        instance.keys = PlayerPrefs.GetInt(playerPrefsKey + ".keys", 0);
     }
 
     protected override void Awake()

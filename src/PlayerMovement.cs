@@ -30,7 +30,6 @@ public class PlayerMovement : MonoBehaviour
 
     void HealthUpdate(DidHealthChangeEvent e)
     {
-        var change = e.change;
     }
 
     void FixedUpdate()
