@@ -32,9 +32,10 @@ public class RadioDemonAI : AICore
 	void RadioEventHandler(RadioEvent e)
 	{
 		DebugLog("Radio event");
-		if ((((Vector2)transform.position) - e.pos).sqrMagnitude < (((Vector2)transform.position) - nearestRadio).sqrMagnitude && e.on)
+		float sqrDistanceToRadio = (((Vector2)transform.position) - e.pos).sqrMagnitude;
+		if (sqrDistanceToRadio < (((Vector2)transform.position) - nearestRadio).sqrMagnitude && e.on)
 		{
-			if ((((Vector2)transform.position) - e.pos).sqrMagnitude < radioListeningRange)
+			if (sqrDistanceToRadio < radioListeningRange)
 			{
 				DebugLog("Radio Nearby");
 				nearestRadio = e.pos;
